@@ -17,7 +17,7 @@ public class PauseGame : MonoBehaviour
         pa = new PlayerActions();
         // This enables every map in the asset, not only Player_Map.
         pa.asset.Enable();
-        pa.Player_Map.Menu.started += Pause;
+        pa.Player_Map.Menu.performed += Pause;
     }
 
     public void Pause(InputAction.CallbackContext context)

@@ -1,0 +1,4 @@
+public static class Difficulty
+{
+    public static int diffLvl = 0;
+}
