@@ -111,9 +111,9 @@ namespace UnityEngine.InputSystem
             Vector2 old = value;
             value = Vector2.zero;
             foreach (InputDevice device in map.asset.devices ?? InputDevice.all.ToArray())
-                foreach (string[] b in bindings)
-                    if (device.Read(b).sqrMagnitude > value.sqrMagnitude)
-                        value = device.Read(b);
+                foreach (Vector2 v in bindings.Select(device.Read))
+                    if (v.sqrMagnitude > value.sqrMagnitude)
+                        value = v;
             if (value.Equals(old))
                 return;
             if (old.sqrMagnitude == 0)
