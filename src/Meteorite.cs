@@ -88,6 +88,7 @@ public class Meteorite : MonoBehaviour
     }
     private void OnDisable()
     {
+        _testActions.TestMap.MeteorTest.performed -= launchMeteor;
         _testActions.TestMap.Disable();
     }
     private void launchMeteor(float speed)
