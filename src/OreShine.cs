@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class OreShine : MonoBehaviour
 {
-    static readonly int Shine1 = Animator.StringToHash("Shine");
+    static readonly int ShineTrigger = Animator.StringToHash("Shine");
 
     Animator anim;
     // Start is called before the first frame update
@@ -14,7 +14,7 @@ public class OreShine : MonoBehaviour
 
     private void Shine()
     {
-        anim.SetTrigger(Shine1);
+        anim.SetTrigger(ShineTrigger);
         // Reschedules itself by name every 0.5 to 3 s, so renaming Shine breaks the loop.
         Invoke("Shine", Random.Range(0.5f, 3f));
     }
